@@ -26,6 +26,12 @@ namespace Ans.Simulation.DesignAssessmentAssembly
         private static String _ThrowingFunction;
 
         /// <summary>
+        /// Warning levels passed to GenerateWarning: 1 is shown as a warning, 2 only as information.
+        /// </summary>
+        public enum WarningType { Minor = 1 };
+        public enum ErrorCodes { UnsupportedFeature = 1, InsufficientData = 2 };
+
+        /// <summary>
         /// Constructor
         /// </summary>
         public DAAssemblyException( Helper newHelper )

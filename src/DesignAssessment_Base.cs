@@ -381,7 +381,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 	{
 	  if (_WBPost != null)
 	  {
-		Marshal.ReleaseComObject(_WBPost);
+		if (Marshal.IsComObject(_WBPost))
+		  Marshal.ReleaseComObject(_WBPost);
 		_WBPost = null;
 	  }
 	  _WBPost   = (Ansys.Common.Interop.WBPostServer.IWBPostController)WBPostController;  
@@ -401,7 +402,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 
 	  if (_WBPost != null)
 	  {
-		Marshal.ReleaseComObject(_WBPost);
+		if (Marshal.IsComObject(_WBPost))
+		  Marshal.ReleaseComObject(_WBPost);
 		_WBPost = null;
 	  }
 	}

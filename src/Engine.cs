@@ -55,14 +55,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
         public Engine(string OutDir, StreamWriter f)
         {
             try
-            {   //Setting PythonDivisionOptions.New to true
-                //breaks pythonic integer division.
-                //Passing as diounary using option:value notation
-                //supported by a newer version of IronPython than
-                // currently provided with Design Assessment (2.6)
+            {   // IronPython 3 always uses true division in scripts, e.g. 3/2 is 1.5, not 1.
                 Dictionary<string, Object> options = new Dictionary<string, Object>();
-                // New division makes / give true division in scripts, e.g. 3/2 is 1.5, not 1.
-                options["DivisionOptions"] = PythonDivisionOptions.New;
                 options["Debug"] = true;
                 engine = Python.CreateEngine(options);
 
@@ -126,22 +120,22 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             {
                 scope.SetVariable("DesignAssessment", DesignAssessmentObject);
                 scope.SetVariable("AWPROOT", _AWPROOT);
-                ScriptSource source = engine.CreateScriptSourceFromString("print \"/////////////////////////////////////////////////////////////////////////////////\"");
+                ScriptSource source = engine.CreateScriptSourceFromString("print(\"/////////////////////////////////////////////////////////////////////////////////\")");
                 source.Execute(scope);
-                source = engine.CreateScriptSourceFromString("print \"/////////////////////////////////////////////////////////////////////////////////\"");
+                source = engine.CreateScriptSourceFromString("print(\"/////////////////////////////////////////////////////////////////////////////////\")");
                 source.Execute(scope);
-                source = engine.CreateScriptSourceFromString("print \"/////////////////   Design Assessment Assembly Python Log   /////////////////////\"");
+                source = engine.CreateScriptSourceFromString("print(\"/////////////////   Design Assessment Assembly Python Log   /////////////////////\")");
                 source.Execute(scope);
-                source = engine.CreateScriptSourceFromString("print \"/////////////////////////////////////////////////////////////////////////////////\"");
+                source = engine.CreateScriptSourceFromString("print(\"/////////////////////////////////////////////////////////////////////////////////\")");
                 source.Execute(scope);
-                source = engine.CreateScriptSourceFromString("print \"/////////////////////////////////////////////////////////////////////////////////\"");
+                source = engine.CreateScriptSourceFromString("print(\"/////////////////////////////////////////////////////////////////////////////////\")");
                 source.Execute(scope);
                 _fStream.Flush();
             }
             catch (Exception e)
             {
                 retVal = 0;
-                DAAssemblyException.GenerateError(e, null);
+                DAAssemblyException.GenerateError(e);
             }
             return retVal;
         }

@@ -854,7 +854,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 				return;
 			}
 			// release the result object                                
-			System.Runtime.InteropServices.Marshal.ReleaseComObject(_WBPostResultEvaluator);
+			if(System.Runtime.InteropServices.Marshal.IsComObject(_WBPostResultEvaluator))
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(_WBPostResultEvaluator);
 			_WBPostResultEvaluator = null;
 		}
 		#endregion

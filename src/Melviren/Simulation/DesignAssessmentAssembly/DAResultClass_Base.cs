@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 
-namespace Melviren.Simulation.DesignAssessmentAssembly
+namespace Ans.Simulation.DesignAssessmentAssembly
 {
     /// <summary>
     /// Implementation of the DAResultClass base class.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Melviren.Simulation.DesignAssessmentAssembly
+namespace Ans.Simulation.DesignAssessmentAssembly
 {
     /// <summary>
     /// Implementation of the DAResultSetClass class.
