@@ -39,7 +39,7 @@ public class Sample
     public string Run(string script, string caller = "Solve", string scriptPath = null)
     {
         string path = In("test.py");
-        File.WriteAllText(path, "from System import Array, Int32\nda = DesignAssessment\nmesh = da.MeshData\n" + script);
+        File.WriteAllText(path, "from System import Array, Double, Int32\nda = DesignAssessment\nmesh = da.MeshData\n" + script);
         return string.Join("\n", Host.Run(In("sample.caerep"), In("sample.mesh"), scriptPath ?? path, caller));
     }
 }

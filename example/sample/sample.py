@@ -17,3 +17,35 @@ section = beam.CrossSectionData
 print("Beam section present:", section is not None)
 print("By ids:", [n.Id for n in mesh.NodesByIds(Array[Int32]([1, 15]))], [e.Id for e in mesh.ElementsByIds(Array[Int32]([2, 8]))])
 print("All:", len(mesh.Nodes()), len(mesh.Elements()))
+
+# Solutions of the two environments.
+from System import Double
+sel = da.SolutionSelections()[0]
+for s in sel.Solutions():
+    print("Solution", s.Id, s.Type, s.Units, s.ResultFilePath, "time", s.StepEndTime, "frequency", s.Frequency, "data", s.AdditionalSolutionDataByColumn(1))
+
+# Attribute groups and attributes.
+for g in da.AttributeGroups():
+    print("Group", g.TreeName, g.XmlType, g.XmlSubType, [(a.AttributeName, a.ValueAsString, a.DisplayUnits) for a in g.Attributes()])
+
+# Helper paths and the solver output file.
+h = da.Helper
+print("Helper", h.GeometryPath, h.SystemDirectory, h.UserFilesDirectory)
+h.AppendToSolverOutputFile("Sample script ran.")
+
+# DA results: on a solve, fill one result set of each; on an evaluation of solved results, read them back.
+life = da.DAResults("Element life")[0]
+if life.IsUpToDate:
+    print("Resumed life", list(life.DAResultSets()[0].GetElementalValues(1)))
+    print("Resumed damage", list(da.DAResults("Nodal damage")[0].DAResultSets()[0].GetNodalValues(1)))
+else:
+    life_set = life.CreateDAResultSet()
+    damage_set = da.DAResults("Nodal damage")[0].CreateDAResultSet()
+    corner_set = da.DAResults("Corner stress")[0].CreateDAResultSet()
+    for e in mesh.Elements():
+        life_set.SetElementalValues(e.Id, Array[Double]([1000.0 * e.Id]))
+        for n in e.NodeIds():
+            corner_set.SetElementNodalValues(e.Id, n, Array[Double]([e.Id + n / 100.0]))
+    for n in mesh.Nodes():
+        damage_set.SetNodalValues(n.Id, Array[Double]([n.X, n.Y, n.Z]))
+    print("Filled", life_set.GetElementalValues(1)[0], list(damage_set.GetNodalValues(2)))
