@@ -651,6 +651,14 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 	  DAAssemblyException.GenerateWarning(2, "No Solution Selections were found.");
 	  return null;
 	}
+	public NamedSelectionClass[] NamedSelections()
+	{
+	  if (_NamedSelections != null && _NamedSelections.Count > 0)
+		return new List<NamedSelectionClass>(_NamedSelections.Values).ToArray();
+
+	  DAAssemblyException.GenerateWarning(2, "No Named Selections were found.");
+	  return null;
+	}
 	/// <summary>
 	/// Like the attribute-group lookups, these return null rather than an empty array when nothing
 	/// matches.

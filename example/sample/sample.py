@@ -49,3 +49,12 @@ else:
     for n in mesh.Nodes():
         damage_set.SetNodalValues(n.Id, Array[Double]([n.X, n.Y, n.Z]))
     print("Filled", life_set.GetElementalValues(1)[0], list(damage_set.GetNodalValues(2)))
+
+# Named selections, scoped attributes and shell thickness.
+for ns in da.NamedSelections():
+    print("Named selection", ns.TreeName, "nodes", [n.Id for n in ns.Nodes()], "elements", [e.Id for e in ns.Elements()])
+weld = da.AttributeGroups("Weld settings")[0].Attribute("Weld line")
+print("Weld line elements", [e.Id for e in weld.SelectedElements()])
+for e in mesh.Elements():
+    if e.Description == "Quadrilateral,Shell":
+        print("Shell", e.Id, "thickness %.4f" % e.ElementThickness, "at first node %.4f" % e.ElementThicknessAtNode(e.NodeIds()[0]))
