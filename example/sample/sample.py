@@ -58,3 +58,13 @@ print("Weld line elements", [e.Id for e in weld.SelectedElements()])
 for e in mesh.Elements():
     if e.Description == "Quadrilateral,Shell":
         print("Shell", e.Id, "thickness %.4f" % e.ElementThickness, "at first node %.4f" % e.ElementThicknessAtNode(e.NodeIds()[0]))
+
+# Solution results through the post-processor.
+static, modal = sel.Solutions()
+ux = static.CreateSolutionResult("Displacement", "UX", "Distance")
+print("UX", ux.DisplayType, ux.DisplayStyle, "sets", ux.GetNumDataSets(), "node 3", list(ux.NodalValues(3)))
+seqv = static.CreateSolutionResult("Equivalent stress", "SEQV", "Stress")
+print("SEQV element 1", list(seqv.ElementalValues(1)))
+ux.ResultSet = 1
+print("UX of set 1 at node 3", list(ux.NodalValues(3)))
+print("Modal UZ at node 7", list(modal.CreateSolutionResult("Mode shape", "UZ", "Distance").NodalValues(7)))
