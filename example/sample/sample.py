@@ -68,3 +68,12 @@ print("SEQV element 1", list(seqv.ElementalValues(1)))
 ux.ResultSet = 1
 print("UX of set 1 at node 3", list(ux.NodalValues(3)))
 print("Modal UZ at node 7", list(modal.CreateSolutionResult("Mode shape", "UZ", "Distance").NodalValues(7)))
+
+# The solver, through the host (a stand-in here: it writes the output from the input).
+from System.IO import File, Path
+work = Path.GetDirectoryName(h.SolverOutputFilePath)
+File.WriteAllLines(Path.Combine(work, "check.inp"), Array[str](["/PREP7", "/SOLU", "SOLVE"]))
+h.RunMAPDL(Path.Combine(work, "check.inp"), Path.Combine(work, "check.out"), "-b")
+print("Solver output", list(File.ReadAllLines(Path.Combine(work, "check.out"))))
+h.RunMAPDL(Path.Combine(work, "missing.inp"), Path.Combine(work, "missing.out"), "-b")
+print("Script went on after the failed run")
