@@ -67,6 +67,23 @@ namespace Ansys.Common.Interop.AnsStdObjects
         void GetElementsAttachedToNodeEZ(int id, ref int count, IntPtr slot);
     }
 
+    /// <summary>Reads a plain-text record file: '#' starts a comment, fields are split on blanks.</summary>
+    public static class TextRecords
+    {
+        public static void Read(string path, Action<string[]> record)
+        {
+            int lineNo = 0;
+            foreach (string raw in File.ReadAllLines(path))
+            {
+                lineNo++;
+                string line = raw.Split('#')[0].Trim();
+                if (line == "") continue;
+                try { record(line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)); }
+                catch (Exception e) { throw new InvalidDataException(path + " line " + lineNo + ": " + e.Message, e); }
+            }
+        }
+    }
+
     public class MeshNode { public int Id; public double X, Y, Z; public int[] Topologies; }
     public class MeshElement { public int Id, Type, Body, Part; public uint Topology; public int[] Nodes; }
 
@@ -80,37 +97,25 @@ namespace Ansys.Common.Interop.AnsStdObjects
 
         public AssemblyMesh(string path)
         {
-            int lineNo = 0;
-            foreach (string raw in File.ReadAllLines(path))
+            TextRecords.Read(path, f =>
             {
-                lineNo++;
-                string line = raw.Split('#')[0].Trim();
-                if (line == "") continue;
-                string[] f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                try
-                {
-                    if (f[0] == "unit")
-                        LengthUnit = int.Parse(f[1]);
-                    else if (f[0] == "node")
-                        Nodes.Add(int.Parse(f[1]), new MeshNode
-                        {
-                            Id = int.Parse(f[1]), X = Number(f[2]), Y = Number(f[3]), Z = Number(f[4]),
-                            Topologies = f.Length > 5 ? f[5].Split(',').Select(int.Parse).ToArray() : new int[0]
-                        });
-                    else if (f[0] == "element")
-                        Elements.Add(new MeshElement
-                        {
-                            Id = int.Parse(f[1]), Type = int.Parse(f[2]), Body = int.Parse(f[3]), Part = int.Parse(f[4]),
-                            Topology = uint.Parse(f[5]), Nodes = f.Skip(6).Select(int.Parse).ToArray()
-                        });
-                    else
-                        throw new FormatException("unknown record '" + f[0] + "'");
-                }
-                catch (Exception e) when (!(e is InvalidDataException))
-                {
-                    throw new InvalidDataException(path + " line " + lineNo + ": " + e.Message, e);
-                }
-            }
+                if (f[0] == "unit")
+                    LengthUnit = int.Parse(f[1]);
+                else if (f[0] == "node")
+                    Nodes.Add(int.Parse(f[1]), new MeshNode
+                    {
+                        Id = int.Parse(f[1]), X = Number(f[2]), Y = Number(f[3]), Z = Number(f[4]),
+                        Topologies = f.Length > 5 ? f[5].Split(',').Select(int.Parse).ToArray() : new int[0]
+                    });
+                else if (f[0] == "element")
+                    Elements.Add(new MeshElement
+                    {
+                        Id = int.Parse(f[1]), Type = int.Parse(f[2]), Body = int.Parse(f[3]), Part = int.Parse(f[4]),
+                        Topology = uint.Parse(f[5]), Nodes = f.Skip(6).Select(int.Parse).ToArray()
+                    });
+                else
+                    throw new FormatException("unknown record '" + f[0] + "'");
+            });
         }
 
         private static double Number(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }

@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Ansys.Common.Interop.AnsStdObjects;
 using Ansys.Common.Interop.WBUnitTypes;
 
 namespace Ansys.Common.Interop.WBUnitTypes
@@ -173,50 +174,38 @@ namespace Ansys.Common.Interop.WBPostServer
         public ResultFile(string path)
         {
             ResultBlock block = null;
-            int lineNo = 0;
-            foreach (string raw in File.ReadAllLines(path))
+            TextRecords.Read(path, f =>
             {
-                lineNo++;
-                string line = raw.Split('#')[0].Trim();
-                if (line == "") continue;
-                string[] f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                try
+                if (block != null && f[0] == "end")
+                    block = null;
+                else if (block != null)
                 {
-                    if (block != null && f[0] == "end")
-                        block = null;
-                    else if (block != null)
-                    {
-                        int ids = block.Domain == WBPostResultDomain.WBPOST_RESULT_DOMAIN_ELEM_NODES ? 2 : 1;
-                        double[] values = f.Skip(ids).Select(Number).ToArray();
-                        block.NumComponents = values.Length;
-                        block.Rows.Add(Tuple.Create(int.Parse(f[0]), ids == 2 ? int.Parse(f[1]) : -1), values);
-                    }
-                    else if (f[0] == "set")
-                    {
-                        SetIds.Add(int.Parse(f[1]));
-                        SetTimes.Add(Number(f[2]));
-                    }
-                    else if (f[0] == "result")
-                    {
-                        block = new ResultBlock
-                        {
-                            Set = int.Parse(f[1]), Expression = f[2],
-                            Domain = f[3] == "Nodal" ? WBPostResultDomain.WBPOST_RESULT_DOMAIN_NODES
-                                : f[3] == "Elemental" ? WBPostResultDomain.WBPOST_RESULT_DOMAIN_ELEMS
-                                : f[3] == "ElementNodal" ? WBPostResultDomain.WBPOST_RESULT_DOMAIN_ELEM_NODES
-                                : throw new FormatException("unknown domain '" + f[3] + "'"),
-                            Dimension = (WBPostResultDimension)Enum.Parse(typeof(WBPostResultDimension), "WBDIM_" + f[4].ToUpperInvariant())
-                        };
-                        Blocks.Add(block);
-                    }
-                    else
-                        throw new FormatException("unknown record '" + f[0] + "'");
+                    int ids = block.Domain == WBPostResultDomain.WBPOST_RESULT_DOMAIN_ELEM_NODES ? 2 : 1;
+                    double[] values = f.Skip(ids).Select(Number).ToArray();
+                    block.NumComponents = values.Length;
+                    block.Rows.Add(Tuple.Create(int.Parse(f[0]), ids == 2 ? int.Parse(f[1]) : -1), values);
                 }
-                catch (Exception e) when (!(e is InvalidDataException))
+                else if (f[0] == "set")
                 {
-                    throw new InvalidDataException(path + " line " + lineNo + ": " + e.Message, e);
+                    SetIds.Add(int.Parse(f[1]));
+                    SetTimes.Add(Number(f[2]));
                 }
-            }
+                else if (f[0] == "result")
+                {
+                    block = new ResultBlock
+                    {
+                        Set = int.Parse(f[1]), Expression = f[2],
+                        Domain = f[3] == "Nodal" ? WBPostResultDomain.WBPOST_RESULT_DOMAIN_NODES
+                            : f[3] == "Elemental" ? WBPostResultDomain.WBPOST_RESULT_DOMAIN_ELEMS
+                            : f[3] == "ElementNodal" ? WBPostResultDomain.WBPOST_RESULT_DOMAIN_ELEM_NODES
+                            : throw new FormatException("unknown domain '" + f[3] + "'"),
+                        Dimension = (WBPostResultDimension)Enum.Parse(typeof(WBPostResultDimension), "WBDIM_" + f[4].ToUpperInvariant())
+                    };
+                    Blocks.Add(block);
+                }
+                else
+                    throw new FormatException("unknown record '" + f[0] + "'");
+            });
         }
 
         private static double Number(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
