@@ -1,5 +1,5 @@
 // Stand-ins for the host program's interfaces to the plug-in (not the host's own code): the
-// controller and helper interfaces the host drives, its workbench host object and its solver.
+// controller and helper interfaces the host drives, its host object and its solver.
 using System;
 using System.IO;
 
