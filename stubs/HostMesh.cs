@@ -32,7 +32,7 @@ namespace Ansys.Common.Interop.idlDSLibrary
 
 namespace Ansys.Common.Interop.DSPartMgr
 {
-    public interface IPmPartColl { int Count { get; } }
+    public interface IPmPartColl { }
 
     public interface IPmAssembly
     {
@@ -46,7 +46,6 @@ namespace Ansys.Common.Interop.DSPartMgr
         private readonly Ansys.Common.Interop.AnsStdObjects.AssemblyMesh _Mesh;
         public PmAssembly(Ansys.Common.Interop.AnsStdObjects.AssemblyMesh mesh) { _Mesh = mesh; }
         public int LengthUnit { get { return _Mesh.LengthUnit; } }
-        public int Count { get { return _Mesh.Elements.Select(e => e.Part).Distinct().Count(); } }
         public IPmPartColl get_Parts(int flags) { return this; }
     }
 }
