@@ -346,9 +346,12 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 					}					
 				}
 			}
-			catch
+			catch( Exception e )
 			{
 				Success = 0;
+				// GenerateError has logged its own errors already; any other cause is logged here.
+				if( e.Message != _Helper.getLastError() )
+					try { DAAssemblyException.GenerateError( e ); } catch { }
 			}
 			// The helper is uninitialised after every run, whether the run succeeded or not.
 			_Helper.UnInit();

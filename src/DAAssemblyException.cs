@@ -133,10 +133,9 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             if (_Helper != null)
             {
                 String ErrorMessage = "\n## ERROR - " + _ThrowingClass + "::" + _ThrowingFunction + " generated an error:-";
-                // Any exception whose Source is Microsoft.Scripting is cast to
-                // SyntaxErrorException; a different exception type from that source makes the cast
-                // throw InvalidCastException.
-                if (exception.Source.Equals("Microsoft.Scripting"))
+                // A script syntax error also logs its line and column; any other exception is
+                // logged by its text alone.
+                if (exception is Microsoft.Scripting.SyntaxErrorException)
                 { // Has come from IronLib
                     Microsoft.Scripting.SyntaxErrorException PythonException = (Microsoft.Scripting.SyntaxErrorException)exception;
                     // Line and column are written as separate log entries ahead of the main error
@@ -222,7 +221,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                 }
                 // Here line and column are appended to the error message itself, unlike the
                 // single-exception overload that logs them separately.
-                if (exception.Source.Equals("Microsoft.Scripting"))
+                if (exception is Microsoft.Scripting.SyntaxErrorException)
                 { // Has come from IronLib
                     Microsoft.Scripting.SyntaxErrorException PythonException = (Microsoft.Scripting.SyntaxErrorException)exception;
                     ErrorMessage += "\n## LINE - " + PythonException.Line;
@@ -251,9 +250,9 @@ namespace Ans.Simulation.DesignAssessmentAssembly
         public static void GenerateWarning(int level, String reason)
         {
             // A warning is logged only when its level is at or below the display level, e.g.
-            // display level 1 suppresses level 2 warnings. The helper is dereferenced here before
-            // the null check below.
-            if (_Helper.getDisplayWarningLevel() < level)
+            // display level 1 suppresses level 2 warnings. Without a helper, the branch below
+            // reports the missing helper.
+            if (_Helper != null && _Helper.getDisplayWarningLevel() < level)
             {
                 return;
             }
@@ -289,7 +288,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
         /// </summary>
         public static void GenerateWarning(int level, String reason, params String[] arguments)
         {
-            if (_Helper.getDisplayWarningLevel() < level)
+            if (_Helper != null && _Helper.getDisplayWarningLevel() < level)
             {
                 return;
             }
@@ -329,12 +328,12 @@ namespace Ans.Simulation.DesignAssessmentAssembly
         {
             // Display mode 0 suppresses all deprecated notices; mode 1 logs one summary notice;
             // any other value logs a detailed notice on every call.
-            if (_Helper.getDisplayDeprecatedWarnings() == 0)
+            if (_Helper != null && _Helper.getDisplayDeprecatedWarnings() == 0)
             {
                 return;
             }
 
-            if (_Helper.getDisplayDeprecatedWarnings() == 1)
+            if (_Helper != null && _Helper.getDisplayDeprecatedWarnings() == 1)
             {
                 // In mode 1 only the first deprecated call is reported, with no origin, until the
                 // constructor resets the flag.

@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Ans.Simulation.DesignAssessmentAssembly;
+using Ansys.Common.Interop.AnsStdObjects;
+using Ansys.Common.Interop.DesignAssessmentAssembly;
+using Ansys.Common.Interop.DSPartMgr;
 using Xunit;
 
 /// <summary>Issue: the plug-in builds and starts; Init, PrimeScript, RunScript, mesh queries, UnInit.</summary>
@@ -89,5 +93,23 @@ public class StartTests
         Assert.Contains("Init: 1", second);
         Assert.Contains("second run 18", second);
         Assert.DoesNotContain("first run", second);
+    }
+
+    [Fact]
+    public void ErrorsOtherThanSyntaxErrorsAreLoggedWithTheirOwnText()
+    {
+        Sample sample = new Sample();
+        using (AssemblyMesh mesh = new AssemblyMesh(sample.In("sample.mesh")))
+        {
+            IController controller = new Controller();
+            Assert.Equal(1, controller.Init(sample.In("sample.caerep"), mesh, new PmAssembly(mesh), sample.In("script.log"), "Solve"));
+            // Never thrown, so its Source is null.
+            Assert.Equal("unthrown", Assert.Throws<Exception>(() => DAAssemblyException.GenerateError(new Exception("unthrown"))).Message);
+            Assert.Equal("with argument", Assert.Throws<Exception>(() => DAAssemblyException.GenerateError(new Exception("with argument"), "a.py")).Message);
+            controller.UnInit();
+        }
+        string log = File.ReadAllText(sample.In("script.log"));
+        Assert.Contains("## REASON - System.Exception: unthrown", log);
+        Assert.Contains("## ARGUMENTS - Argument(1) = a.py ; \n## REASON - System.Exception: with argument", log);
     }
 }
