@@ -16,12 +16,9 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 		/// </summary>
 		ShellSectionDataStructure _ShellSectionDataStructure;
 
-		/// <summary>
-		/// The parameterless constructor leaves the shell section data null, so
-		/// setShellSectionDataStructure would throw on an instance built this way.
-		/// </summary>
 		public DABodyClass()
 		{
+			_ShellSectionDataStructure = new ShellSectionDataStructure( 0.0 );
 		}
 
 		public DABodyClass( uint id, uint pid )

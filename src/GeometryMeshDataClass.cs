@@ -136,7 +136,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
         }
 
         // Each block holds one pointer-sized out slot. The native calls write an array address
-        // into it, which is read back with ReadIntPtr.
+        // into it, which is read back with ReadIntPtr. The slots are freed once every body is loaded.
         System.IntPtr pNodeCounter = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.IntPtr.Size);
         System.IntPtr pNodesPtr = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.IntPtr.Size);
         System.IntPtr pNodeIdsPtr = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.IntPtr.Size);
@@ -158,7 +158,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             mq.GetNodes(AssemblyRefType, bodyPart, assemblyBody, ref nNodes, CoordinateList, pNodeIdsPtr, NodesPtr);
             if (nNodes > 0)
             {
-              // Assigning pNodesPtr here drops the only reference to the slot allocated above.
+              // NodesPtr keeps the slot's own address; pNodesPtr now points to the mesh's id array.
               pNodesPtr = System.Runtime.InteropServices.Marshal.ReadIntPtr(NodesPtr);
               int[] nodes = new int[nNodes];
               System.Runtime.InteropServices.Marshal.Copy(pNodesPtr, nodes, 0, nNodes);
@@ -203,17 +203,18 @@ namespace Ans.Simulation.DesignAssessmentAssembly
               Marshal.StructureToPtr(new sElement(), pNodeCounter, false);
 
               System.IntPtr eTypes = (System.IntPtr)pNodeCounter.ToPointer();
-              // A failed query for one type is swallowed, so the loop goes on with the other types
-              // and bodies. Elements of the failed type are simply absent.
+              // A failed query for one type is reported as a warning, and the loop goes on with the
+              // other types and bodies.
               try
               {
                 mq.GetElements(AssemblyRefType, bodyPart, assemblyBody, n, ref eCount, ref npElement, eTypes, NodeIdsPtr, NodePtr);
                 if (eCount > 0)
                 {
-                  pNodeCounter = System.Runtime.InteropServices.Marshal.ReadIntPtr(eTypes);
+                  // The element block belongs to the mesh: it is only read, and the slot stays ours.
+                  System.IntPtr pElementBlock = System.Runtime.InteropServices.Marshal.ReadIntPtr(eTypes);
                   pNodePtr = System.Runtime.InteropServices.Marshal.ReadIntPtr(NodePtr);
 
-                  sElement eNodes = (sElement)System.Runtime.InteropServices.Marshal.PtrToStructure(pNodeCounter, typeof(sElement));
+                  sElement eNodes = (sElement)System.Runtime.InteropServices.Marshal.PtrToStructure(pElementBlock, typeof(sElement));
                   // All elements of one type share npElement nodes. Element b's nodes sit at
                   // b*npElement onward. For example, 3 elements of 8 nodes give 24 ids, and
                   // element 2 uses entries 16 to 23.
@@ -251,12 +252,15 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                   }
                 }
               }
-              catch
+              catch (Exception e)
               {
+                DAAssemblyException.GenerateWarning(1, "Elements of this type could not be loaded.", n.ToString(), assemblyBody.ToString(), e.Message);
               }
             }
           }
         }
+        foreach (System.IntPtr slot in new System.IntPtr[] { pNodeCounter, NodesPtr, NodeIdsPtr, CoordinateList, NodePtr })
+          System.Runtime.InteropServices.Marshal.FreeCoTaskMem(slot);
         // This runs after all bodies are loaded, because element lookup by topology only sees
         // elements already in _Elements.
         ShellThickness[] thicList = _Helper.getShellThickness();
@@ -432,24 +436,28 @@ namespace Ans.Simulation.DesignAssessmentAssembly
     {
       //returns ids of connected elements for the supplied node id.
 
+      // Freed in the finally block, whether or not the query succeeds.
+      IntPtr pNodeCounter = IntPtr.Zero;
       try
       {
         int nEleCount = 0;
         IMeshQuery mq = (IMeshQuery)_AMesh;
-        // Freed only on success. If the query throws, the catch returns without freeing it.
-        IntPtr pNodeCounter = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.IntPtr.Size);
+        pNodeCounter = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.IntPtr.Size);
         System.IntPtr nodeCounter = (System.IntPtr)pNodeCounter.ToPointer();
         mq.GetElementsAttachedToNodeEZ(Id, ref nEleCount, nodeCounter);
         int[] elements = new int[nEleCount];
         IntPtr conList = System.Runtime.InteropServices.Marshal.ReadIntPtr(nodeCounter);
         System.Runtime.InteropServices.Marshal.Copy(conList, elements, 0, nEleCount);
-        System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pNodeCounter);
         return elements;
       }
       catch
       {
         DAAssemblyException.GenerateWarning(2, "Could not retrieve the Connected Element Ids.", Id.ToString());
         return null;
+      }
+      finally
+      {
+        System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pNodeCounter);
       }
     }
 
@@ -461,17 +469,17 @@ namespace Ans.Simulation.DesignAssessmentAssembly
     {
       //returns the connected elements for the supplied node id.
 
+      IntPtr pNodeCounter = IntPtr.Zero;
       try
       {
         int nEleCount = 0;
         IMeshQuery mq = (IMeshQuery)_AMesh;
-        IntPtr pNodeCounter = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.IntPtr.Size);
+        pNodeCounter = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.IntPtr.Size);
         System.IntPtr nodeCounter = (System.IntPtr)pNodeCounter.ToPointer();
         mq.GetElementsAttachedToNodeEZ(Id, ref nEleCount, nodeCounter);
         int[] elements = new int[nEleCount];
         IntPtr conList = System.Runtime.InteropServices.Marshal.ReadIntPtr(nodeCounter);
         Marshal.Copy(conList, elements, 0, nEleCount);
-        Marshal.FreeCoTaskMem(pNodeCounter);
 
         List<DAElementClass> eles = new List<DAElementClass>();
         for (int i = 0; i < elements.Length; i++)
@@ -495,6 +503,10 @@ namespace Ans.Simulation.DesignAssessmentAssembly
       {
         DAAssemblyException.GenerateWarning(2, "Could not retrieve the Connected Elements.", Id.ToString());
         return null;
+      }
+      finally
+      {
+        Marshal.FreeCoTaskMem(pNodeCounter);
       }
     }
 

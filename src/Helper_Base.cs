@@ -108,25 +108,34 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             _fStream = File.CreateText(_ScriptOut);
 
 
-            // Load the CaeRep XML doc
-            _CaeRepDoc = LoadXML(cPath);
-
-            if (_CaeRepDoc != null)
+            try
             {
-                _GeomPath = findVal("GeometrySource");
-                _ResultPath = findVal("ScratchSolverFilesDirectory");
-                _FinalResultPath = findVal("SolverFilesDirectory");
+                // Load the CaeRep XML doc
+                _CaeRepDoc = LoadXML(cPath);
 
-                // When the scratch directory is absent, results are read from the final solver
-                // directory.
-                if (_ResultPath == "")
+                if (_CaeRepDoc != null)
                 {
-                    _ResultPath = _FinalResultPath;
-                }
+                    _GeomPath = findVal("GeometrySource");
+                    _ResultPath = findVal("ScratchSolverFilesDirectory");
+                    _FinalResultPath = findVal("SolverFilesDirectory");
 
-                // Units is the first comma-separated value of DASolutionCombination/Units. If it
-                // is missing, "" is passed to Convert.ToInt32, which throws FormatException.
-                _Units = Convert.ToInt32(findChildVector("DASolutionCombination", "Units")[0]);
+                    // When the scratch directory is absent, results are read from the final solver
+                    // directory.
+                    if (_ResultPath == "")
+                    {
+                        _ResultPath = _FinalResultPath;
+                    }
+
+                    // Units is the first comma-separated value of DASolutionCombination/Units. If it
+                    // is missing, "" is passed to Convert.ToInt32, which throws FormatException.
+                    _Units = Convert.ToInt32(findChildVector("DASolutionCombination", "Units")[0]);
+                }
+            }
+            catch
+            {
+                // No helper is built, so no UnInit can follow: the log is closed here.
+                UnInit();
+                throw;
             }
 
             _WBHost = null;
@@ -748,10 +757,10 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             if (Selections != "")
             {
                 // Values come from the RefValue column at every position where the Scoping column
-                // equals the selection id. An empty first value means nothing matched, and the ids
-                // are then left unset.
+                // equals the selection id. No values, or an empty first value, means nothing
+                // matched, and the ids are then left unset.
                 string[] values = findReferenceData("ReferenceDataRep", "RefValue", Scoping, Selections); //Get Body names one by one from referenced data by selection ID
-                if (values[0].Length > 0)
+                if (values.Length > 0 && values[0].Length > 0)
                 {
                     newShell.setGeometryMeshDataID(values);
                 }
@@ -792,6 +801,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                         }
                     }
                 }
+                if (foundNode != null)
+                    break;
             }
 
             if (foundNode != null)
@@ -850,6 +861,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                         }
                     }
                 }
+                if (foundNode != null)
+                    break;
             }
 
             if (foundNode != null)

@@ -239,7 +239,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
         {
             double indepVal;
             // External data is looked up by node id with no coordinate work. A node missing from
-            // the dictionary counts as 0.
+            // the dictionary, or holding no positive value, takes the underlying thickness.
             if (this._ShellType == ShellType.ExternalDataNodal)
             {
                 indepVal = 0;
@@ -251,7 +251,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                 if (indepVal <= 0)
                 {
                     _Parent.WriteToLogInternal("Error retrieving External Data Shell Thickness.  Reverting to underlying Thickness");
-                    _ShellType = ShellType.simple;
+                    indepVal = _Thickness;
                 }
                 return indepVal;
             }

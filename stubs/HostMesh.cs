@@ -93,6 +93,7 @@ namespace Ansys.Common.Interop.AnsStdObjects
         public readonly Dictionary<int, MeshNode> Nodes = new Dictionary<int, MeshNode>();
         public readonly List<MeshElement> Elements = new List<MeshElement>();
         private readonly List<IntPtr> _Blocks = new List<IntPtr>();
+        private readonly Dictionary<(uint, uint, int), IntPtr> _ElementBlocks = new Dictionary<(uint, uint, int), IntPtr>();
 
         public AssemblyMesh(string path)
         {
@@ -178,10 +179,15 @@ namespace Ansys.Common.Interop.AnsStdObjects
             nodesPerElement = elements[0].Nodes.Length;
             if (elements.Any(e => e.Nodes.Length != elements[0].Nodes.Length))
                 throw new InvalidDataException("Elements of type " + elementType + " in body " + body + " differ in node count");
-            // A fresh element block each call: the caller reuses the previous block as the next slot.
-            IntPtr elementBlock = Marshal.AllocHGlobal(IntPtr.Size);
-            _Blocks.Add(elementBlock);
-            Marshal.WriteIntPtr(elementBlock, Keep(elements.SelectMany(e => e.Nodes).ToArray()));
+            // The mesh keeps one element block per part, body and type, and hands out the same block again.
+            IntPtr elementBlock;
+            if (!_ElementBlocks.TryGetValue((part, body, elementType), out elementBlock))
+            {
+                elementBlock = Marshal.AllocHGlobal(IntPtr.Size);
+                _Blocks.Add(elementBlock);
+                Marshal.WriteIntPtr(elementBlock, Keep(elements.SelectMany(e => e.Nodes).ToArray()));
+                _ElementBlocks.Add((part, body, elementType), elementBlock);
+            }
             Marshal.WriteIntPtr(elementSlot, elementBlock);
             Marshal.WriteIntPtr(idSlot, Keep(elements.Select(e => e.Id).ToArray()));
         }
@@ -207,6 +213,7 @@ namespace Ansys.Common.Interop.AnsStdObjects
             foreach (IntPtr block in _Blocks)
                 Marshal.FreeHGlobal(block);
             _Blocks.Clear();
+            _ElementBlocks.Clear();
         }
     }
 

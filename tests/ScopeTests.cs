@@ -63,4 +63,22 @@ public class ScopeTests
         // Nodes 5 and 12 lie at -90 and -45 degrees in the turned system, read as 270 and 315.
         Assert.Contains("thk 4 0.001000 0.003700 0.004150 0.001000", output);
     }
+
+    [Fact]
+    public void AnOverrideWithoutReferenceDataOrANodeValueFallsBack()
+    {
+        Sample sample = new Sample()
+            .Edit("<Scoping>800</Scoping>", "<Scoping>899</Scoping>")
+            .Edit("<NodeIds>6,7,14,13</NodeIds><Values>0.004,0.006,0.006,0.004</Values>", "<NodeIds>6,7,14</NodeIds><Values>0.004,0.006,0.006</Values>");
+        string output = sample.Run(
+            "print('thk 2', '%.6f' % mesh.ElementById(2).ElementThickness)\n" +
+            "e = mesh.ElementById(6)\n" +
+            "print('thk 6', '%.6f' % e.ElementThickness, ' '.join(['%.6f' % e.ElementThicknessAtNode(n) for n in e.NodeIds()]))\n");
+        Assert.Contains("Init: 1", output);
+        // Scoping 899 is not in the reference data: element 2 keeps its body's thickness.
+        Assert.Contains("thk 2 0.002000", output);
+        // Node 13 has no imported value; the other nodes keep theirs.
+        Assert.Contains("Error retrieving External Data Shell Thickness.", output);
+        Assert.Contains("thk 6 0.004000 0.004000 0.006000 0.006000 0.000000", output);
+    }
 }

@@ -112,4 +112,31 @@ public class StartTests
         Assert.Contains("## REASON - System.Exception: unthrown", log);
         Assert.Contains("## ARGUMENTS - Argument(1) = a.py ; \n## REASON - System.Exception: with argument", log);
     }
+
+    [Fact]
+    public void ASecondInitOnTheSameMeshReadsTheSameElements()
+    {
+        Sample sample = new Sample();
+        File.WriteAllText(sample.In("read.py"), "m = DesignAssessment.MeshData\nprint('elements', m.ElementCount, list(m.ElementById(6).NodeIds()), list(m.ElementById(8).NodeIds()))\n");
+        using (AssemblyMesh mesh = new AssemblyMesh(sample.In("sample.mesh")))
+        {
+            for (int run = 0; run < 2; run++)
+            {
+                IController controller = new Controller();
+                Assert.Equal(1, controller.Init(sample.In("sample.caerep"), mesh, new PmAssembly(mesh), sample.In("script.log"), "Solve"));
+                Assert.Equal(1, controller.PrimeScript());
+                Assert.Equal(1, controller.RunScript(sample.In("read.py")));
+                controller.UnInit();
+                Assert.Contains("elements 8 [6, 7, 14, 13] [16, 17, 18]", File.ReadAllText(sample.In("script.log")));
+            }
+        }
+    }
+
+    [Fact]
+    public void ABodyMadeWithoutIdsTakesAShellThickness()
+    {
+        DABodyClass body = new DABodyClass();
+        body.setShellSectionDataStructure(0.004);
+        Assert.Equal(0.004, body.UnderlyingShellSectionDataStructure().Thickness());
+    }
 }
