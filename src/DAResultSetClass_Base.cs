@@ -253,8 +253,10 @@ namespace Ans.Simulation.DesignAssessmentAssembly
         /// <returns></returns>
         public ValueStructureClass getElementalValueStruct(int ElementId, int ComponentNumber)
         {
-            if (!_ElementNodalResultsStructure.ContainsKey(ElementId))
-                return this.AddElementResultValue(ElementId);
+            // A new element's structure is added first; the requested component is then looked up
+            // like any other.
+            if (!_ElementNodalResultsStructure.ContainsKey(ElementId) && this.AddElementResultValue(ElementId) == null)
+                return null;
             else
             {
                 DAElementClass elem = _MeshData.ElementById(ElementId);
@@ -316,8 +318,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             {
                 return false;
             }
-            // Scalar fields must match before the maps are compared; map entries are looked up by
-            // key, so a key missing from obj throws rather than returning false.
+            // Scalar fields must match before the maps are compared; a key missing from obj makes
+            // the two unequal.
             if (!this._SubstepValue.Equals(obj._SubstepValue) ||
                 !this._GlobalResultValue.Equals(obj._GlobalResultValue) ||
                 !this._NoOfResultComponents.Equals(obj._NoOfResultComponents) ||
@@ -332,7 +334,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                     foreach (KeyValuePair<int, ElementResultStructureClass> i in _ElementNodalResultsStructure)
                     {
                         int key = i.Key;
-                        if (!_ElementNodalResultsStructure[key].Equals(obj._ElementNodalResultsStructure[key]))
+                        if (!obj._ElementNodalResultsStructure.ContainsKey(key) || !_ElementNodalResultsStructure[key].Equals(obj._ElementNodalResultsStructure[key]))
                         {
                             return false;
                         }
@@ -352,7 +354,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                     foreach (KeyValuePair<int, NodalValueClass> i in _NodeResultsStructure)
                     {
                         int key = i.Key;
-                        if (!_NodeResultsStructure[key].Equals(obj._NodeResultsStructure[key]))
+                        if (!obj._NodeResultsStructure.ContainsKey(key) || !_NodeResultsStructure[key].Equals(obj._NodeResultsStructure[key]))
                         {
                             return false;
                         }

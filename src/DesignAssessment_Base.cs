@@ -17,7 +17,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 	/// all, so change this whenever the record layout written by SaveToDAFile or DAResultClass.Save
 	/// changes.
 	/// </summary>
-	private const int DA_FILE_VERSION = 4;
+	private const int DA_FILE_VERSION = 5;
 	#endregion Constants
 	#region Protected Fields
 	protected Helper              _Helper;
@@ -456,7 +456,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 	/// <summary>
 	/// Returns 0 when there is no file, when the version or unit system differs, or when the file
 	/// holds no records. Returns 1 only after every record has been read. A failed record stops the
-	/// read, and the records already read stay in _DAResultsToResume.
+	/// read and is not kept; the records read before it stay in _DAResultsToResume.
 	/// </summary>
 	public int ResumeFromDAFile(string Directory)
 	{
@@ -495,7 +495,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 						// writes in.
 						int Id    = inFile.ReadInt32();
 						returnValue   = dataRecordToResume.Resume(inFile);   
-						AddDAResultResumed(Id, dataRecordToResume);
+						if (returnValue == 1)
+						  AddDAResultResumed(Id, dataRecordToResume);
 					  }
 					  else
 						returnValue = 0;

@@ -185,9 +185,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                     foreach (KeyValuePair<int, SolutionResultClass> kvp in this._SolutionResults)
                     {
                         int key = kvp.Key;
-                        // Looks up the same key in obj, so result sets with equal counts but
-                        // different keys throw KeyNotFoundException.
-                        if (!this._SolutionResults[key].Equals(obj._SolutionResults[key]))
+                        // A key missing from obj makes the two unequal.
+                        if (!obj._SolutionResults.ContainsKey(key) || !this._SolutionResults[key].Equals(obj._SolutionResults[key]))
                             return false;
                     }
                 }
@@ -244,10 +243,9 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                     Writer.Write( s );
             }
 
-            // Throws NullReferenceException when no additional data was ever set, since this field
-            // starts as null.
-            Writer.Write( _AdditionalSolutionData.Length );
-            if( _AdditionalSolutionData.Length > 0 )
+            // No additional data is written as a count of 0.
+            Writer.Write( _AdditionalSolutionData == null ? 0 : _AdditionalSolutionData.Length );
+            if( _AdditionalSolutionData != null && _AdditionalSolutionData.Length > 0 )
             {
                 foreach( string d in _AdditionalSolutionData )
                 {
@@ -261,8 +259,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             {
                 foreach( KeyValuePair<int, SolutionResultClass> kvp in _SolutionResults )
                 {
-                    // The key is written before the result, but Resume ignores it and assigns new
-                    // keys with CreateResult.
+                    // The key is written before the result, and Resume gives the result that key again.
                     Writer.Write( kvp.Key );
                     result = kvp.Value.Save( Writer );
                     if( result != 1 )
@@ -292,8 +289,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             int sTimePoints = 0;
 
             tvd = Reader.ReadInt32();
-            // The key counter is restored first, so results created below continue from the saved
-            // counter instead of the saved keys.
+            // The key counter is set again once the results below have taken their saved keys.
+            int savedResultsKey = tvd;
             _SolutionResultsKey = tvd;
 
             tvd = Reader.ReadInt32();
@@ -383,7 +380,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                 for( int i = 0; i < sResults; i ++ )
                 {
                     tvd = Reader.ReadInt32();
-                    // Each result gets a fresh key; the saved one read just above is dropped.
+                    // Each result takes back the key read just above.
+                    _SolutionResultsKey = tvd;
                     SolutionResultClass newResult = CreateResult();
                     if( newResult != null )
                         result = newResult.Resume( Reader );
@@ -397,6 +395,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                         return result;
                 }
             }
+            _SolutionResultsKey = savedResultsKey;
             
             return result;
         }

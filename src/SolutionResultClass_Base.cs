@@ -356,7 +356,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 			}
 			else if( ResultType.ToLower().Equals("angular acceleration"))
 			{
-				_ResultTypeUnits = WBUnitCategoryType.WBUNIT_CAT_ACCELERATION;
+				_ResultTypeUnits = WBUnitCategoryType.WBUNIT_CAT_ANGULAR_ACCELERATION;
 			}
 			else if( ResultType.ToLower().Equals("angular velocity"))
 			{
@@ -463,7 +463,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 			{
 				return "Rotation";
 			}
-			else if(_ResultTypeUnits == WBUnitCategoryType.WBUNIT_CAT_ACCELERATION)
+			else if(_ResultTypeUnits == WBUnitCategoryType.WBUNIT_CAT_ANGULAR_ACCELERATION)
 			{
 				return "Angular Acceleration";
 			}
@@ -585,7 +585,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 			{
 				_RotationUnits = WBAngleUnitType.WBANGLEUNIT_DEGREE;
 			}
-			else if( !(RotationUnits.ToLower().Equals("")))
+			else if( RotationUnits.ToLower().Equals("") )
 			{
 				_RotationUnits = WBAngleUnitType.WBANGLEUNIT_RADIAN;
 			}
@@ -610,7 +610,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
 			{
 				_TemperatureUnits = WBTemperatureUnitType.WBTEMPERATUREUNIT_KELVIN;
 			}
-			else if( !(TemperatureUnits.ToLower().Equals("")) )
+			else if( TemperatureUnits.ToLower().Equals("") )
 			{
 				_TemperatureUnits = WBTemperatureUnitType.WBTEMPERATUREUNIT_CELSIUS;
 			}

@@ -149,6 +149,8 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             // same order to stay aligned.
             Writer.Write(_sValue.Length);
             Writer.Write(_sValue);
+            // The flag follows, so Resume reads back the value that was last set.
+            Writer.Write(_LastSetAsNumber);
             return retval;
         }
         public int Resume(BinaryReader Reader)
@@ -164,6 +166,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             sValLen = Reader.ReadInt32();
             sVal = Reader.ReadString();
             _sValue = sVal;
+            _LastSetAsNumber = Reader.ReadBoolean();
             return retval;
         }
     }

@@ -1,4 +1,5 @@
 using System.IO;
+using Ans.Simulation.DesignAssessmentAssembly;
 using Xunit;
 
 /// <summary>Issue: DA results saved and resumed, solutions, attributes, helper, log levels.</summary>
@@ -145,5 +146,43 @@ public class ModelTests
         Assert.Contains("d 3 3", log);
         Assert.Contains("e 3", log);
         Assert.Contains("f 2", log);
+    }
+
+    [Fact]
+    public void AComponentOfANewElementAndSetsWithOtherElementsCompareRightly()
+    {
+        string output = new Sample()
+            .Edit("<DisplayType>Elemental</DisplayType><DisplayStyle>Scalar</DisplayStyle>", "<DisplayType>Elemental</DisplayType><DisplayStyle>Vector</DisplayStyle>")
+            .Run(
+                "life = da.DAResults('Element life')[0]\n" +
+                "a = life.CreateDAResultSet()\n" +
+                "b = life.CreateDAResultSet()\n" +
+                "a.getElementalValueStruct(1, 2).setValue(5.0)\n" +
+                "b.SetElementalValues(2, Array[Double]([0.0, 5.0, 0.0]))\n" +
+                "print('component', list(a.GetElementalValues(1)), 'equal', a.Equals(b))\n");
+        Assert.Contains("component [0.0, 5.0, 0.0] equal False", output);
+    }
+
+    [Fact]
+    public void ASolutionWithoutAdditionalDataIsSaved()
+    {
+        string output = new Sample().Edit("<ModalLoadCase>free</ModalLoadCase>", "<ModalLoadCase></ModalLoadCase>").Run(
+            "from System.IO import MemoryStream, BinaryWriter\n" +
+            "mo = da.SolutionSelections()[0].Solutions()[1]\n" +
+            "print('saved', mo.AdditionalSolutionDataCount, mo.Save(BinaryWriter(MemoryStream())))\n");
+        Assert.Contains("saved 0 1", output);
+    }
+
+    [Fact]
+    public void ATextValueIsResumedAsText()
+    {
+        ValueStructureClass saved = new ValueStructureClass();
+        saved.setValue("weld toe");
+        MemoryStream stream = new MemoryStream();
+        saved.Save(new BinaryWriter(stream));
+        stream.Position = 0;
+        ValueStructureClass resumed = new ValueStructureClass();
+        resumed.Resume(new BinaryReader(stream));
+        Assert.Equal("weld toe", resumed.ValueString);
     }
 }

@@ -455,7 +455,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
             // The component style must be read before the result sets, because each set is built
             // with it.
             tempSize = Reader.ReadInt32();
-            _ResultComponentStyle = tempSize;
+            setComponentStyle(tempSize);
 
             tempSize = Reader.ReadInt32();
             numResultSets = tempSize;
@@ -464,8 +464,7 @@ namespace Ans.Simulation.DesignAssessmentAssembly
                 for (int count = 0; count < numResultSets; ++count)
                 {
                     // Each set is built with this result as its parent and with the parent's
-                    // current mesh, so the mesh must be in place before resuming. The display
-                    // style string is not restored; only its code is.
+                    // current mesh, so the mesh must be in place before resuming.
                     DAResultSetClass newResultSet = new DAResultSetClass((DAResultClass)this, _Parent.MeshData, _ResultComponentStyle, _DisplayType);
                     if (null != newResultSet)
                     {
